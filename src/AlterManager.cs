@@ -50,12 +50,12 @@ public class AlterManager
     /// </summary>
     public void AwardAlter(float time, Action cancel, string[] ids, string[] nums)
     {
-        AlterAwardWindow window = UIManager.OpenUIWindow<AlterAwardWindow>();
+        GoodsAlterWindow window = UIManager.OpenUIWindow<GoodsAlterWindow>();
         window.SetContent(time, cancel, ids, nums);
     }
     public void AwardAlter(string[] ids, string[] nums)
     {
-        AlterAwardWindow window = UIManager.OpenUIWindow<AlterAwardWindow>();
+        GoodsAlterWindow window = UIManager.OpenUIWindow<GoodsAlterWindow>();
         window.SetContent(0, null, ids, nums);
     }
     /// <summary>
@@ -72,7 +72,7 @@ public class AlterManager
             strs[i] = box.cfgid;
             strs2[i] = box.num.ToString();
         }
-        AlterAwardWindow window = UIManager.OpenUIWindow<AlterAwardWindow>();
+        GoodsAlterWindow window = UIManager.OpenUIWindow<GoodsAlterWindow>();
         window.SetContent(0, callback, strs, strs2);
     }
     /// <summary>

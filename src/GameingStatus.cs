@@ -243,7 +243,7 @@ public class GameingStatus : IApplicationStatus
     }
     public void CloseLose(object[] args = null)
     {
-        CloseUI<LoseWindow>();
+        CloseUI<FailureWindow>();
     }
     public void Win(object[] args = null)
     {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 public class GoodsAlterWindow : UIWindowBase
 {
@@ -8,6 +9,28 @@ public class GoodsAlterWindow : UIWindowBase
     public override void OnClose()
     {
         CleanItem();
+        Timer.DestroyTimer(closetimer);
+        Action call = cancel;
+        cancel = null;
+        if (call != null)
+        {
+            call();
+        }
+    }
+    Action cancel;
+    TimerEvent closetimer;
+    /// <summary>
+    /// The rows as in SetContent(ids, nums); closes by itself after time when above 0 and runs
+    /// cancel once when it closes.
+    /// </summary>
+    internal void SetContent(float time, Action cancel, string[] ids, string[] nums)
+    {
+        SetContent(ids, nums);
+        this.cancel = cancel;
+        if (time > 0)
+        {
+            closetimer = Timer.DelayCallBack(time, o => UIManager.CloseUIWindow(this));
+        }
     }
     public override void OnOpen()
     {

@@ -1,3 +1,4 @@
+using DataSpace;
 /// <summary>
 /// Entry state: starts purchasing, the SDK and ads, and chooses which saved account to log in with.
 /// </summary>

@@ -1,3 +1,4 @@
+using DataSpace;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,7 @@
+/// Global event ids dispatched through GlobalEvent.
+public class EnumEvents
+{
+    public enum Shop { RefShop }
+    public enum AD { ADComplete }
+    public enum Login { Logining }
+}

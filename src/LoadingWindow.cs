@@ -1,0 +1,57 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Loads a list of resources, one a frame, then closes (if asked) and calls back once `time` seconds have passed.
+/// </summary>
+public class LoadingWindow : UIWindowBase
+{
+    static System.Random rnd = new System.Random();
+    // Each SetResLoad (or a close) starts a new load id; an older load stops at its next step.
+    int loadid;
+    public override void OnClose()
+    {
+        loadid++;
+    }
+    public void SetResLoad(List<string> res, LoadManager.Resfun callback, float time, string dec, bool isclose)
+    {
+        loadid++;
+        DataTable tips = CfgData.TipsData();
+        if (tips.Count > 0)
+        {
+            SetText("txt_tips", tips[tips.TableIDs[rnd.Next(tips.TableIDs.Count)]].GetString("text"));
+        }
+        StartCoroutine(Load(loadid, res ?? new List<string>(), callback, Time.time + time, dec, isclose));
+    }
+    IEnumerator Load(int id, List<string> res, LoadManager.Resfun callback, float endtime, string dec, bool isclose)
+    {
+        for (int i = 0; i < res.Count; i++)
+        {
+            SetText("txt_dec", string.Format("{0} {1}%", dec, i * 100 / res.Count));
+            ResourceManager.Load<UnityEngine.Object>(res[i]);
+            yield return null;
+            if (id != loadid)
+            {
+                yield break;
+            }
+        }
+        SetText("txt_dec", string.Format("{0} 100%", dec));
+        while (Time.time < endtime)
+        {
+            yield return null;
+            if (id != loadid)
+            {
+                yield break;
+            }
+        }
+        if (isclose)
+        {
+            UIManager.CloseUIWindow(this);
+        }
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+}

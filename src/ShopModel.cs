@@ -1,0 +1,59 @@
+using System;
+
+/// Result of a store purchase.
+public class PayData
+{
+    public bool isOK;
+    public string buyid;
+}
+
+/// Store purchases and the per-day buy counts of shop rows.
+public static class ShopModel
+{
+    static string Today()
+    {
+        return DateTime.Now.ToString("d");
+    }
+
+    /// Gives the items of the shop row whose google_pay_id (lower case) is data.buyid.
+    public static void PayBack(PayData data)
+    {
+        if (!data.isOK)
+        {
+            return;
+        }
+        PlayerModel pm = PlayerModel.GetInstence();
+        DataTable dt = pm.ShopData();
+        foreach (string id in dt.TableIDs)
+        {
+            if (dt[id].GetString("google_pay_id").ToLower() != data.buyid)
+            {
+                continue;
+            }
+            string[] ids, nums;
+            pm.GetAwardListNum(PlayerModel.DataType.shop, id, out ids, out nums);
+            for (int i = 0; i < ids.Length; i++)
+            {
+                pm.SetItem(ids[i], int.Parse(nums[i]));
+            }
+            SetBuyItemCountFromDay(id);
+            AlterManager.GetInstence().GoodsAlter(ids, nums);
+            GlobalEvent.DispatchEvent(EnumEvents.Shop.RefShop);
+            return;
+        }
+    }
+
+    public static int GetBuyItemCountFromDay(string id)
+    {
+        PlayerModel pm = PlayerModel.GetInstence();
+        return pm.LoadInfoString("SHOP_DAY_" + id) == Today() ? pm.LoadInfo("SHOP_BUY_" + id) : 0;
+    }
+
+    public static void SetBuyItemCountFromDay(string id)
+    {
+        PlayerModel pm = PlayerModel.GetInstence();
+        int n = GetBuyItemCountFromDay(id) + 1;
+        pm.SaveInfoString("SHOP_DAY_" + id, Today());
+        pm.SaveInfo("SHOP_BUY_" + id, n);
+    }
+}
