@@ -172,9 +172,7 @@ public class GameingStatus : IApplicationStatus
     {
         curr_lv++;
         int mapNum = LevelInfo.GetAllMapNum("allNormalMapInfo");
-        // Strict comparison: with mapNum 10, advancing from 9 to 10 does not re-enter, yet curr_lv
-        // stays at 10.
-        if (mapNum > curr_lv) {
+        if (mapNum >= curr_lv) {
             ApplicationStatusManager.EnterStatus<GameingStatus>();
         }
         
