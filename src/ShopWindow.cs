@@ -336,7 +336,10 @@ public class ShopWindow : UIWindowBase
         }
         if (needshowtimer)
         {
-            // Any timer still held in clocktime is replaced here without being destroyed first.
+            if (clocktime != null)
+            {
+                Timer.DestroyTimer(clocktime);
+            }
             clocktime = Timer.AddTimer(1, true, -1, _timestr, UpdateItem);
         }
         else
