@@ -25,7 +25,7 @@ public class GetAppleScoreWindow : UIWindowBase
 
     }
     /// <summary>
-    /// Only the yes button closes the window.
+    /// Both buttons close the window.
     /// </summary>
     void Return_yes(InputUIOnClickEvent inputEvent)
     {
@@ -33,6 +33,6 @@ public class GetAppleScoreWindow : UIWindowBase
     }
     void Return_no(InputUIOnClickEvent inputEvent)
     {
-
+        ApplicationStatusManager.GetStatus<MainMenuStatus>().CloseGetAppleScoreWindow();
     }
 }
