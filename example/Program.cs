@@ -51,7 +51,7 @@ while ((line = Console.ReadLine()) != null)
     Engine.Frame(0.05f);
 }
 
-// Prints the active objects below t that show something: texts, fields and buttons.
+// Prints the active objects below t that show something: texts, fields, images and buttons.
 static void Show(Transform t, int depth)
 {
     for (int i = 0; i < t.childCount; i++)
@@ -61,8 +61,10 @@ static void Show(Transform t, int depth)
         var text = go.GetComponent<Text>();
         var field = go.GetComponent<InputField>();
         var button = go.GetComponent<Button>();
+        var image = go.GetComponent<Image>();
         string shown = (button != null && button.listenerName != null ? $" [{button.listenerName}{(button.interactable && button.enabled ? "" : " off")}]" : "")
-            + (field != null ? $" <{field.text}>" : text != null && text.text != "" ? $" \"{text.text}\"" : "");
+            + (field != null ? $" <{field.text}>" : text != null && text.text != "" ? $" \"{text.text}\"" : "")
+            + (image != null && image.sprite != null ? $" {{{image.sprite.name}}}" : "");
         bool listed = shown != "" || go.GetComponent<UIBase>() != null;
         if (listed)
             Console.WriteLine(new string(' ', depth * 2) + go.name + ":" + shown);

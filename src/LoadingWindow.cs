@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +23,8 @@ public class LoadingWindow : UIWindowBase
         {
             SetText("txt_tips", tips[tips.TableIDs[rnd.Next(tips.TableIDs.Count)]].GetString("text"));
         }
-        StartCoroutine(Load(loadid, res ?? new List<string>(), callback, Time.time + time, dec, isclose));
+        // A name listed twice is one resource, loaded once.
+        StartCoroutine(Load(loadid, res == null ? new List<string>() : res.Distinct().ToList(), callback, Time.time + time, dec, isclose));
     }
     IEnumerator Load(int id, List<string> res, LoadManager.Resfun callback, float endtime, string dec, bool isclose)
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class LevelTests
 {
-    // From the menu as a player: a level item, btn_go, then loading (1 s), the intro (3.2 s) and one
+    // From the menu as a player: a level item, btn_go, then loading, the intro (3.2 s) and one
     // more clock tick, so the play window shows 00:56 of level 1's 60 s.
     static GameingWindow Go(int lv)
     {
