@@ -106,7 +106,7 @@ public class PlayerModel
         hero.item.TryGetValue(id, out n);
         return n;
     }
-    void GiveItems(string ids, string nums)
+    internal void GiveItems(string ids, string nums)
     {
         string[] i = ids.Split(','), n = nums.Split(',');
         for (int k = 0; k < i.Length; k++)

@@ -32,10 +32,7 @@ public static class ShopModel
             }
             string[] ids, nums;
             pm.GetAwardListNum(PlayerModel.DataType.shop, id, out ids, out nums);
-            for (int i = 0; i < ids.Length; i++)
-            {
-                pm.SetItem(ids[i], int.Parse(nums[i]));
-            }
+            pm.GiveItems(dt[id].GetString("item_id"), dt[id].GetString("item_num"));
             SetBuyItemCountFromDay(id);
             AlterManager.GetInstence().GoodsAlter(ids, nums);
             GlobalEvent.DispatchEvent(EnumEvents.Shop.RefShop);

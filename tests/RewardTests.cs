@@ -128,20 +128,24 @@ public class RewardTests
         Assert.Equal(1, PM.LoadInfo("HERO_SIGNDAY"));
     }
 
+    // The player signed `days` days, the last one on an earlier day.
+    static void SignedDaysBefore(int days)
+    {
+        PM.SaveInfo("HERO_SIGNDAY", days);
+        PM.SaveInfoString("HERO_SIGNDATE", "01/01/2000");
+        PM.InitPlayerModel();
+    }
+
     [Fact]
     public void Daily_NextDayMovesOnAndDay7GivesBox()
     {
         Play.Start();
-        PM.SaveInfo("HERO_SIGNDAY", 1);
-        PM.SaveInfoString("HERO_SIGNDATE", "01/01/2000");
-        PM.InitPlayerModel();
+        SignedDaysBefore(1);
         Play.Click("btn_daily");
         Play.Click("btn_double");
         Assert.Equal(200, Play.Item("3599"));
         Play.Click("btn_return");
-        PM.SaveInfo("HERO_SIGNDAY", 6);
-        PM.SaveInfoString("HERO_SIGNDATE", "01/01/2000");
-        PM.InitPlayerModel();
+        SignedDaysBefore(6);
         Play.Click("btn_daily");
         Play.Click("btn_get");
         Assert.Equal(1, Play.Item("3400"));
