@@ -2,13 +2,15 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Message box: closes after `time` seconds (when above 0) or on btn_ok, with an optional mm:ss countdown.
+/// Message box: closes after time seconds (when above 0) or on btn_ok. With a backtime above 0,
+/// the text shows the countdown as mm:ss where it says [time].
 /// </summary>
 public class AlterWindow : UIWindowBase
 {
     Action _cancel;
     TimerEvent closete, clockte;
     float _backtime;
+    string _content;
     public override void OnOpen()
     {
         AddOnClickListener("btn_ok", Btn_ok);
@@ -48,8 +50,8 @@ public class AlterWindow : UIWindowBase
         StopTimers();
         _cancel = cancel;
         SetText("txt_dec", content);
+        _content = content;
         _backtime = backtime;
-        SetActive("txt_time", backtime > 0);
         if (backtime > 0)
         {
             ShowTime();
@@ -76,6 +78,7 @@ public class AlterWindow : UIWindowBase
     }
     void ShowTime()
     {
-        SetText("txt_time", string.Format("{0:00}:{1:00}", Mathf.Floor(_backtime / 60), Mathf.Floor(_backtime % 60)));
+        string time = string.Format("{0:00}:{1:00}", Mathf.Floor(_backtime / 60), Mathf.Floor(_backtime % 60));
+        SetText("txt_dec", _content.Replace("[time]", time));
     }
 }

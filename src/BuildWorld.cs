@@ -51,7 +51,8 @@ public class BuildWorld
                 objects[so.id] = so;
                 HeadInfo head = GameObjectManager.CreateGameObjectByPool("Head_Info").GetComponent<HeadInfo>();
                 head.id = so.id;
-                head.owner = so; // a pooled head has run Start already, so its owner is set here too
+                // A pooled head has run Start already, so its owner is set here too.
+                head.owner = so;
                 heads.Add(head.gameObject);
             }
         }
@@ -90,7 +91,9 @@ public class BuildWorld
         return cameras;
     }
 
-    // Registers the rig; where it stands now is the play position SetGamePos returns to.
+    /// <summary>
+    /// Registers the rig; where it stands now is the play position SetGamePos returns to.
+    /// </summary>
     public CameraMove GetCameras(CameraMove rig)
     {
         cameras = rig;

@@ -11,16 +11,12 @@ public class CameraMove : MonoBehaviour
     bool moving;
     Camera cam;
 
-    // The camera under the rig (or on it), found on first use unless the host sets it.
+    /// <summary>
+    /// The camera under the rig, found on first use.
+    /// </summary>
     public Camera MainCamer
     {
-        get
-        {
-            for (int i = 0; cam == null && i < transform.childCount; i++)
-                cam = transform.GetChild(i).GetComponent<Camera>();
-            return cam ?? GetComponent<Camera>();
-        }
-        set { cam = value; }
+        get { return cam ?? (cam = transform.GetChild(0).GetComponent<Camera>()); }
     }
 
     public void SetLerp(Vector3 from, Vector3 to, float rate)

@@ -1,4 +1,6 @@
+/// <summary>
 /// Config lookups: language texts and loading tips.
+/// </summary>
 public static class CfgData
 {
     public static string GetLanString(string key)

@@ -26,8 +26,6 @@ public class Game
         Boxdienum
     }
 
-    const string Heart = "3597";
-
     public List<Boxdata> BoxOpen_res = new List<Boxdata>();
     public Action BoxOpen_CallBack;
     public List<string> p_key = new List<string>();
@@ -73,15 +71,17 @@ public class Game
     }
 
     /// <summary>
-    /// Revives the stage: unless paid by an ad it costs one heart. The clock restarts from the level's time.
+    /// Revives the stage: unless paid by an ad it costs one heart. The clock restarts from the
+    /// level's time.
     /// </summary>
     public bool StageContine(bool isAD)
     {
         if (!isAD)
         {
-            if (PlayerModel.GetInstence().GetItemNum(Heart) < 1)
+            string heart = ((int)PlayerModel.MoneyType.Heart).ToString();
+            if (PlayerModel.GetInstence().GetItemNum(heart) < 1)
                 return false;
-            PlayerModel.GetInstence().SetItem(Heart, -1);
+            PlayerModel.GetInstence().SetItem(heart, -1);
         }
         StartClock(LevelInfo.GetInstence().GetMapInfo(stage_lv).time);
         return true;
@@ -104,7 +104,9 @@ public class Game
         Star = 0;
     }
 
-    // Counts down once a second; the timer does not ignore the time scale, so a pause stops it.
+    /// <summary>
+    /// Counts down once a second; the timer does not ignore the time scale, so a pause stops it.
+    /// </summary>
     void StartClock(int seconds)
     {
         StopClock();
@@ -151,7 +153,9 @@ public class Game
         }
     }
 
-    // The main windows' entrance: a short fade in while sliding up into place.
+    /// <summary>
+    /// The main windows' entrance: a short fade in while sliding up into place.
+    /// </summary>
     public void UIAnimMain(GameObject go)
     {
         AnimSystem.StopAnim(go);

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
+/// <summary>
 /// One level's map: grid size, one monster matrix per wave, the win goal and the time.
+/// </summary>
 public class MapInfo
 {
     public int lv;
@@ -17,8 +19,10 @@ public class MapInfo
     public int time;
 }
 
-/// Reads Resources/Data/<name>.txt: "map lv x y wintype seconds", per wave "wave condition" and y
+/// <summary>
+/// Reads Resources/Data/name.txt: "map lv x y wintype seconds", per wave "wave condition" and y
 /// rows of x cells, then "win key count" lines.
+/// </summary>
 public class LevelInfo
 {
     static readonly LevelInfo _inst = new LevelInfo();

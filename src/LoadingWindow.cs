@@ -4,12 +4,14 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Loads a list of resources, one a frame, then closes (if asked) and calls back once `time` seconds have passed.
+/// Loads a list of resources, one a frame, then closes (if asked) and calls back once time
+/// seconds have passed.
 /// </summary>
 public class LoadingWindow : UIWindowBase
 {
-    static System.Random rnd = new System.Random();
-    // Each SetResLoad (or a close) starts a new load id; an older load stops at its next step.
+    /// <summary>
+    /// Each SetResLoad (or a close) starts a new load id; an older load stops at its next step.
+    /// </summary>
     int loadid;
     public override void OnClose()
     {
@@ -18,11 +20,6 @@ public class LoadingWindow : UIWindowBase
     public void SetResLoad(List<string> res, LoadManager.Resfun callback, float time, string dec, bool isclose)
     {
         loadid++;
-        DataTable tips = CfgData.TipsData();
-        if (tips.Count > 0)
-        {
-            SetText("txt_tips", tips[tips.TableIDs[rnd.Next(tips.TableIDs.Count)]].GetString("text"));
-        }
         // A name listed twice is one resource, loaded once.
         StartCoroutine(Load(loadid, res == null ? new List<string>() : res.Distinct().ToList(), callback, Time.time + time, dec, isclose));
     }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Sign-in screen: leaves for the main menu once a login (a saved account, or "0" for a guest) is dispatched.
+/// Sign-in screen: leaves for the main menu once a login (a saved account, or "0" for a guest)
+/// is dispatched.
 /// </summary>
 public class LoginWindow : UIWindowBase
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// Main menu: one item per level, and the buttons to the shop, daily reward, bag, ad and rating windows.
+/// Main menu: one item per level, and the buttons to the shop, daily reward, bag, ad and rating
+/// windows.
 /// </summary>
 public class NewLevelWindow : UIWindowBase
 {

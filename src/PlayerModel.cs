@@ -2,15 +2,40 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
 /// The player's saved state (a Hero), the config tables and the shop, sign and item rules.
+/// </summary>
 public class PlayerModel
 {
-    public enum ModelEvents { Sign }
-    public enum DataType { sign, shop }
-    // Values are the pay item ids of ShopData.
-    public enum MoneyType { Cash = 3595, Ad = 3596, Heart = 3597, Diamond = 3598, Gold = 3599 }
-    // The shop tab that sells each money.
-    public enum MoneyTips { Diamond = 2, Gold = 3, Heart = 4 }
+    public enum ModelEvents
+    {
+        Sign
+    }
+    public enum DataType
+    {
+        sign,
+        shop
+    }
+    /// <summary>
+    /// Values are the pay item ids of ShopData.
+    /// </summary>
+    public enum MoneyType
+    {
+        Cash = 3595,
+        Ad = 3596,
+        Heart = 3597,
+        Diamond = 3598,
+        Gold = 3599
+    }
+    /// <summary>
+    /// The shop tab that sells each money.
+    /// </summary>
+    public enum MoneyTips
+    {
+        Diamond = 2,
+        Gold = 3,
+        Heart = 4
+    }
     public delegate bool MFilterFun(int id);
     public delegate void BuyFun(string shopid, MoneyType mt);
 
@@ -21,7 +46,9 @@ public class PlayerModel
     }
 
     Hero _hero;
+    /// <summary>
     /// The saved player, loaded on first use if InitPlayerModel has not run yet.
+    /// </summary>
     public Hero hero
     {
         get
@@ -67,7 +94,9 @@ public class PlayerModel
     public DataTable SceneObjectData() { return DataManager.GetData("SceneObjectData"); }
     public DataTable SetData() { return DataManager.GetData("SetData"); }
 
+    /// <summary>
     /// Loads the saved player: items as "id:num,...", the signed days and the last sign date.
+    /// </summary>
     public void InitPlayerModel()
     {
         _hero = new Hero();
@@ -94,7 +123,9 @@ public class PlayerModel
         SaveInfoString("HERO_ITEM", string.Join(",", ls));
     }
 
+    /// <summary>
     /// Adds num of the item (negative spends).
+    /// </summary>
     public void SetItem(string id, int num)
     {
         hero.item[id] = GetItemNum(id) + num;
@@ -115,7 +146,9 @@ public class PlayerModel
         }
     }
 
+    /// <summary>
     /// Rows of dt but skip, in id order, whose key column passes fun.
+    /// </summary>
     static List<SingleData> Filter(DataTable dt, MFilterFun fun, string key, string skip)
     {
         List<SingleData> ls = new List<SingleData>();
@@ -153,6 +186,7 @@ public class PlayerModel
         hero.last_signday++;
         hero.last_signday_string = Today();
         SaveHero();
+        GlobalEvent.DispatchEvent(EnumEvents.Shop.RefShop);
     }
 
     public void GetAwardListNum(DataType type, string id, out string[] ids, out string[] nums)
@@ -162,7 +196,9 @@ public class PlayerModel
         nums = sd.GetString("item_num").Split(',');
     }
 
+    /// <summary>
     /// Cash goes to cash; else spends cost of the pay item and gives the row's items (ok), or fail.
+    /// </summary>
     public void Buy(string shopid, BuyFun ok, BuyFun fail, BuyFun cash)
     {
         SingleData sd = ShopData().GetLineFromKey(shopid);
@@ -184,7 +220,9 @@ public class PlayerModel
         ok(shopid, mt);
     }
 
+    /// <summary>
     /// Each heart held is one revive.
+    /// </summary>
     public int GetFreeLvRevive(int lv)
     {
         return GetItemNum(((int)MoneyType.Heart).ToString());

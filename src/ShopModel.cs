@@ -1,13 +1,17 @@
 using System;
 
+/// <summary>
 /// Result of a store purchase.
+/// </summary>
 public class PayData
 {
     public bool isOK;
     public string buyid;
 }
 
+/// <summary>
 /// Store purchases and the per-day buy counts of shop rows.
+/// </summary>
 public static class ShopModel
 {
     static string Today()
@@ -15,7 +19,9 @@ public static class ShopModel
         return DateTime.Now.ToString("d");
     }
 
+    /// <summary>
     /// Gives the items of the shop row whose google_pay_id (lower case) is data.buyid.
+    /// </summary>
     public static void PayBack(PayData data)
     {
         if (!data.isOK)

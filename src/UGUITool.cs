@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
 /// Sets sprites loaded by name.
+/// </summary>
 public static class UGUITool
 {
     public static void set_icon(Image img, string name, bool nativeSize = false)

@@ -1,4 +1,4 @@
-// Stands in for the device's local notifications: one pending reminder, repeated daily.
+// Stands in for the device's local notifications: holds one pending reminder, a day from when it is set.
 using System;
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public class NotificationInterface
         return _inst;
     }
 
-    // When the pending reminder fires next (null while none is pending).
+    // When the pending reminder fires (null while none is pending).
     public DateTime? reminder;
 
     public void EnterGameNotify()

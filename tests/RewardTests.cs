@@ -118,6 +118,7 @@ public class RewardTests
         Play.Click("btn_get");
         Assert.Equal(100, Play.Item("3599"));
         Assert.Equal("100", Row(Play.Window<GoodsAlterWindow>(), "lay_items", "txt_num"));
+        Assert.Equal("100", Row(daily, "lay_top", "txt_gold"));
         Assert.False(On(daily, "btn_get"));
         Assert.False(On(daily, "btn_double"));
         Assert.False(EventSystem.Click("btn_get"));

@@ -141,8 +141,7 @@ public class ShopTests
         Assert.Equal(1, ShopTimers());
         Buy(1);
         AlterWindow alert = Play.Window<AlterWindow>();
-        Assert.StartsWith("No ad available", Play.Text(alert, "txt_dec"));
-        Assert.Matches(@"^0\d:\d\d$", Play.Text(alert, "txt_time"));
+        Assert.Matches(@"^No ad available now \(0\d:\d\d\)", Play.Text(alert, "txt_dec"));
         Assert.Equal(10, Play.Item("3598"));
         UIManager.CloseUIWindow(shop);
         Assert.Equal(0, ShopTimers());
@@ -163,7 +162,7 @@ public class ShopTests
             }
             Assert.Equal(30, Play.Item("3598"));
             Buy(1);
-            Assert.Contains("(0 left today)", Play.Text(Play.Window<AlterWindow>(), "txt_dec"));
+            Assert.Contains("(0)", Play.Text(Play.Window<AlterWindow>(), "txt_dec"));
             Assert.Equal(30, Play.Item("3598"));
         }
         finally

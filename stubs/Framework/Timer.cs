@@ -56,8 +56,8 @@ public static class Timer
     }
 }
 
-public enum InterpType { Default, Linear, OutBack, InOutBack, OutQuad, InQuad, InOutQuad }
-public enum RepeatType { Once, Loop, PingPang }
+public enum InterpType { Default, OutBack, InOutBack, OutQuad }
+public enum RepeatType { Once }
 public delegate void AnimCallBack(object[] arg);
 
 public static class AnimSystem

@@ -8,7 +8,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         void OnPurchaseFailed(Product item, PurchaseFailureReason reason);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
     }
