@@ -31,16 +31,13 @@ public class LevelInfo
         return _inst;
     }
 
-    Dictionary<int, MapInfo> maps;
+    static readonly Dictionary<string, Dictionary<int, MapInfo>> loaded =
+        new Dictionary<string, Dictionary<int, MapInfo>>();
 
     public MapInfo GetMapInfo(int lv)
     {
-        if (maps == null)
-        {
-            maps = Load("allNormalMapInfo");
-        }
         MapInfo mi;
-        maps.TryGetValue(lv, out mi);
+        Load("allNormalMapInfo").TryGetValue(lv, out mi);
         return mi;
     }
 
@@ -51,7 +48,12 @@ public class LevelInfo
 
     static Dictionary<int, MapInfo> Load(string name)
     {
-        var res = new Dictionary<int, MapInfo>();
+        Dictionary<int, MapInfo> res;
+        if (loaded.TryGetValue(name, out res))
+        {
+            return res;
+        }
+        res = loaded[name] = new Dictionary<int, MapInfo>();
         MapInfo mi = null;
         string[,] wave = null;
         int row = 0;

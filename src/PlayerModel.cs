@@ -81,7 +81,7 @@ public class PlayerModel
     {
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
-    static string Today()
+    internal static string Today()
     {
         return DateTime.Now.ToString("d");
     }

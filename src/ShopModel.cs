@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Result of a store purchase.
 /// </summary>
@@ -14,11 +12,6 @@ public class PayData
 /// </summary>
 public static class ShopModel
 {
-    static string Today()
-    {
-        return DateTime.Now.ToString("d");
-    }
-
     /// <summary>
     /// Gives the items of the shop row whose google_pay_id (lower case) is data.buyid.
     /// </summary>
@@ -49,14 +42,14 @@ public static class ShopModel
     public static int GetBuyItemCountFromDay(string id)
     {
         PlayerModel pm = PlayerModel.GetInstence();
-        return pm.LoadInfoString("SHOP_DAY_" + id) == Today() ? pm.LoadInfo("SHOP_BUY_" + id) : 0;
+        return pm.LoadInfoString("SHOP_DAY_" + id) == PlayerModel.Today() ? pm.LoadInfo("SHOP_BUY_" + id) : 0;
     }
 
     public static void SetBuyItemCountFromDay(string id)
     {
         PlayerModel pm = PlayerModel.GetInstence();
         int n = GetBuyItemCountFromDay(id) + 1;
-        pm.SaveInfoString("SHOP_DAY_" + id, Today());
+        pm.SaveInfoString("SHOP_DAY_" + id, PlayerModel.Today());
         pm.SaveInfo("SHOP_BUY_" + id, n);
     }
 }

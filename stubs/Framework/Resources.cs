@@ -76,8 +76,6 @@ public static class GameObjectManager
 
     public static int PoolCount(string name) => Pool(name).Count;
 
-    internal static GameObject Instantiate(string name) => ResourceManager.Instantiate(name);
-
     public static GameObject CreateGameObjectByPool(string name, GameObject parent = null, bool isSetActive = true)
     {
         var pool = Pool(name);

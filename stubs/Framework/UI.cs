@@ -147,7 +147,7 @@ public static class UIManager
 
     public static T OpenUIWindow<T>() where T : UIWindowBase
     {
-        var go = GameObjectManager.Instantiate(typeof(T).Name);
+        var go = ResourceManager.Instantiate(typeof(T).Name);
         var window = go.GetComponent<T>() ?? (T)go.AddComponent(typeof(T));
         window.UIName = typeof(T).Name;
         window.Register(go);
