@@ -72,6 +72,7 @@ public class AD {
       return ;
     }
     Debug.Log("=====Could NOT ShowAd 3 " + now_play_ad_scene);
+    is_play_ad = false;
   }
 
 
@@ -475,6 +476,7 @@ public class AD {
       Debug.Log("AD_IS_PLAYING!!!! ===");
       return ;
     }
+    GetSceneID(ad_id);
     if(!AD_LOAD_OK(now_play_ad_scene))
     {
       Debug.Log("=====Could NOT ShowAd 2 " + now_play_ad_scene);
@@ -489,8 +491,6 @@ public class AD {
       now_play_ad_id_try = ad_id;
       now_play_ad_type_try = ad_type;
 
-
-      GetSceneID(ad_id);
 
       is_play_ad = true;
       now_ADFun = playok;

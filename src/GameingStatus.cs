@@ -170,9 +170,9 @@ public class GameingStatus : IApplicationStatus
     }
     public void Next_lv(object[] args)
     {
-        curr_lv++;
         int mapNum = LevelInfo.GetAllMapNum("allNormalMapInfo");
-        if (mapNum >= curr_lv) {
+        if (mapNum > curr_lv) {
+            curr_lv++;
             ApplicationStatusManager.EnterStatus<GameingStatus>();
         }
         

@@ -17,12 +17,11 @@ public class Super_info : UIBase {
     {
         AnimSystem.StopAnim(gameObject);
         CameraMove camearModel = BuildWorld.GetInstence().GetCameras();
-        // Without a camera it is only pooled, and the 0.7 s returned is shorter than the 1.0 s
-        // pool delay.
+        // Without a camera it is only pooled.
         if(camearModel == null)
         {
             GameObjectManager.DestroyGameObjectByPool(gameObject, hidetime + waittime);
-            return waittime;
+            return hidetime + waittime;
         }
         Camera _cameraMain = null;
 

@@ -206,6 +206,7 @@ public class LevelTests
         Engine.Wait(1);
         Assert.NotNull(Play.Window<WinWindow>());
         Assert.Null(Play.Window<LoadingWindow>());
+        Assert.Equal(3, GameingStatus.curr_lv);
     }
 
     [Fact]
