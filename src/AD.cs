@@ -341,7 +341,7 @@ public class AD {
   }
 
   //七天签到后台判断是否可以播放广告
-  public bool ADCanSign_BORAD()
+  public bool ADCanSign_BOARD()
   {
     Sign_id = PlayerModel.GetInstence().LoadInfo("AD_SIGN_DAY_STAGE_BOARD");
     if(Sign_id == 0)
@@ -383,7 +383,7 @@ public class AD {
   }
 
   //七天后台广告
-  public void ADPLAY_BROAD()
+  public void ADPLAY_BOARD()
   {
     Sign_id = PlayerModel.GetInstence().LoadInfo("AD_SIGN_DAY_STAGE_BOARD");
     if(Sign_id == 0)
@@ -503,7 +503,7 @@ public class AD {
 
   public void AdPlayOK(int ad_id , int ad_type)
   {
-    GiveAdReview(ad_id);
+    GiveAdReward(ad_id);
 
     //通用cd 目前全是签到和后台
     ADCDComp(ad_id , ad_type);
@@ -572,12 +572,12 @@ public class AD {
 
 
   //给广告奖励
-  public void GiveAdReview(int ad_id)
+  public void GiveAdReward(int ad_id)
   {
     SingleData single_data = PlayerModel.GetInstence().SignData().GetLineFromKey(ad_id.ToString());
 
 
-    Debug.Log("GiveAdReview ");
+    Debug.Log("GiveAdReward ");
 
     List<Game.Boxdata> award_list = new List<Game.Boxdata>();
     for(int i = 1 ; i < 4 ; i++)

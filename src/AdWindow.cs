@@ -20,7 +20,7 @@ public class AdWindow : UIWindowBase
     {
         SetText("txt_sign_num", AD.GetInstence().Rem_7Day().ToString());
         SetButtonInteractable("btn_sign", AD.GetInstence().ADCanSign());
-        SetButtonInteractable("btn_board", AD.GetInstence().ADCanSign_BORAD());
+        SetButtonInteractable("btn_board", AD.GetInstence().ADCanSign_BOARD());
     }
     void Btn_sign(InputUIOnClickEvent e)
     {
@@ -28,7 +28,7 @@ public class AdWindow : UIWindowBase
     }
     void Btn_board(InputUIOnClickEvent e)
     {
-        AD.GetInstence().ADPLAY_BROAD();
+        AD.GetInstence().ADPLAY_BOARD();
     }
     void Btn_return(InputUIOnClickEvent e)
     {

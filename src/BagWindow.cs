@@ -40,7 +40,7 @@ public class BagWindow : UIWindowBase
     {
         Game.GetInstence().BoxOpenSilent(e.m_pram);
         Game.GetInstence().BoxOpen_CallBack = UpdateBag;
-        ApplicationStatusManager.GetStatus<MainMenuStatus>().OpenChestOpenWindowWindow();
+        ApplicationStatusManager.GetStatus<MainMenuStatus>().OpenChestOpenWindow();
     }
     void Btn_return(InputUIOnClickEvent e)
     {

@@ -14,7 +14,7 @@ public class CameraMove : MonoBehaviour
     /// <summary>
     /// The camera under the rig, found on first use.
     /// </summary>
-    public Camera MainCamer
+    public Camera MainCamera
     {
         get { return cam ?? (cam = transform.GetChild(0).GetComponent<Camera>()); }
     }

@@ -41,7 +41,7 @@ public class ChestOpenWindow : UIWindowBase
     {
         // The window closes before the optional callback runs, so the callback sees it already
         // closed.
-        ApplicationStatusManager.GetStatus<MainMenuStatus>().CloseChestOpenWindowWindow();
+        ApplicationStatusManager.GetStatus<MainMenuStatus>().CloseChestOpenWindow();
         if (Game.GetInstence().BoxOpen_CallBack != null)
         {
             Game.GetInstence().BoxOpen_CallBack.Invoke();

@@ -74,7 +74,7 @@ public class Game
     /// Revives the stage: unless paid by an ad it costs one heart. The clock restarts from the
     /// level's time.
     /// </summary>
-    public bool StageContine(bool isAD)
+    public bool StageContinue(bool isAD)
     {
         if (!isAD)
         {

@@ -259,7 +259,7 @@ public class GameingStatus : IApplicationStatus
     {
         OpenUI<PauseWindow>();
     }
-    public void ClosePaushWindow()
+    public void ClosePauseWindow()
     {
         CloseUI<PauseWindow>();
     }
@@ -273,12 +273,12 @@ public class GameingStatus : IApplicationStatus
     }
 
     /// <summary>
-    /// StageContine decides the outcome; exactly one of ok or cancle runs, and null callbacks are
+    /// StageContinue decides the outcome; exactly one of ok or cancel runs, and null callbacks are
     /// skipped.
     /// </summary>
-    public void ContinueGame(BuildWorld.AcFun ok, BuildWorld.AcFun cancle,bool isAD = false)
+    public void ContinueGame(BuildWorld.AcFun ok, BuildWorld.AcFun cancel,bool isAD = false)
     {
-        if (Game.GetInstence().StageContine(isAD))
+        if (Game.GetInstence().StageContinue(isAD))
         {
             if (ok != null)
             {
@@ -286,9 +286,9 @@ public class GameingStatus : IApplicationStatus
             }
         }
         else {
-            if (cancle != null)
+            if (cancel != null)
             {
-                cancle();
+                cancel();
             }
         }
         

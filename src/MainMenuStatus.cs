@@ -163,11 +163,11 @@ public class MainMenuStatus : IApplicationStatus
             CloseUI<StageGoWindow>();
         }
     }
-    public void OpenChestOpenWindowWindow(object[] args = null)
+    public void OpenChestOpenWindow(object[] args = null)
     {
         OpenUI<ChestOpenWindow>();
     }
-    public void CloseChestOpenWindowWindow(object[] args = null)
+    public void CloseChestOpenWindow(object[] args = null)
     {
         CloseUI<ChestOpenWindow>();
     }

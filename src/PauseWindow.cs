@@ -18,7 +18,7 @@ public class PauseWindow : UIWindowBase
     }
     void Btn_continue(InputUIOnClickEvent e)
     {
-        ApplicationStatusManager.GetStatus<GameingStatus>().ClosePaushWindow();
+        ApplicationStatusManager.GetStatus<GameingStatus>().ClosePauseWindow();
     }
     void Btn_again(InputUIOnClickEvent e)
     {

@@ -106,14 +106,14 @@ public class ShopWindow : UIWindowBase
      
             lsidex.Add(item);
         }
-        // ShowIdex must run after lsidex is filled, because it toggles the tab highlights.
+        // ShowIndex must run after lsidex is filled, because it toggles the tab highlights.
         if (defindx != -1)
         {
-            ShowIdex(defindx);
+            ShowIndex(defindx);
         }
         else
         {
-            ShowIdex(0);
+            ShowIndex(0);
         }
         UpdateAD();
     }
@@ -143,7 +143,7 @@ public class ShopWindow : UIWindowBase
     }
     void RefShop(object[] args)
     {
-        ShowIdex(curridx, true);
+        ShowIndex(curridx, true);
     }
 
     void Btn_return(InputUIOnClickEvent inputEvent)
@@ -153,7 +153,7 @@ public class ShopWindow : UIWindowBase
     void Btn_indx(InputUIOnClickEvent e)
     {
         int idx = int.Parse(e.m_pram);
-        ShowIdex(idx);
+        ShowIndex(idx);
     }
 
     void RemoveItem()
@@ -166,11 +166,11 @@ public class ShopWindow : UIWindowBase
     }
     /// <summary>
     /// Rebuilds the card list for tab idx. Returns early when the tab is already shown unless
-    /// foceupdate is set, which also skips the entrance animation.
+    /// forceupdate is set, which also skips the entrance animation.
     /// </summary>
-    void ShowIdex(int idx = 0, bool foceupdate = false)
+    void ShowIndex(int idx = 0, bool forceupdate = false)
     {
-        if (curridx == idx&& !foceupdate)
+        if (curridx == idx&& !forceupdate)
         {
             return;
         }
@@ -288,7 +288,7 @@ public class ShopWindow : UIWindowBase
             UGUITool.set_icon(item.GetImage("img_shop_own_icon"), paypicname, false);
             // Dictionary.Add throws if two rows on a page share an id.
             ouils.Add(solesd.GetString("id"), item);
-            if(foceupdate)
+            if(forceupdate)
             {
                 continue;
             }
@@ -402,7 +402,7 @@ public class ShopWindow : UIWindowBase
             else
             {
                 // The price text is refreshed only for limited items; unlimited ones keep the text
-                // set in ShowIdex.
+                // set in ShowIndex.
                 if (limitnum != -1)
                 {
                     float timers = 0;
@@ -547,7 +547,7 @@ public class ShopWindow : UIWindowBase
                 // player is taken to the tab selling that currency; both enums need matching
                 // names.
                 int defsort = (int)(PlayerModel.MoneyTips)System.Enum.Parse(typeof(PlayerModel.MoneyTips), _mt.ToString());
-                ShowIdex(defsort);
+                ShowIndex(defsort);
             });
         }, (_shopid, _mt) =>
         {

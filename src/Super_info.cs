@@ -16,18 +16,18 @@ public class Super_info : UIBase {
     public float Doit()
     {
         AnimSystem.StopAnim(gameObject);
-        CameraMove camearModel = BuildWorld.GetInstence().GetCameras();
+        CameraMove cameraMove = BuildWorld.GetInstence().GetCameras();
         // Without a camera it is only pooled.
-        if(camearModel == null)
+        if(cameraMove == null)
         {
             GameObjectManager.DestroyGameObjectByPool(gameObject, hidetime + waittime);
             return hidetime + waittime;
         }
         Camera _cameraMain = null;
 
-        if (camearModel != null)
+        if (cameraMove != null)
         {
-            _cameraMain = camearModel.MainCamer;
+            _cameraMain = cameraMove.MainCamera;
             transform.position = _cameraMain.transform.position + _cameraMain.transform.forward * 20.0f;
             transform.forward = _cameraMain.transform.forward;
         }
