@@ -64,16 +64,16 @@ public class AlterManager
     public void AwardAlter(List<Game.Boxdata> gb, Action callback = null)
     {
         int gbc = gb.Count;
-        string[] strs = new string[gbc];
-        string[] strs2 = new string[gbc];
+        string[] ids = new string[gbc];
+        string[] nums = new string[gbc];
         for (int i = 0; i < gbc; i++)
         {
             Game.Boxdata box = gb[i];
-            strs[i] = box.cfgid;
-            strs2[i] = box.num.ToString();
+            ids[i] = box.cfgid;
+            nums[i] = box.num.ToString();
         }
         GoodsAlterWindow window = UIManager.OpenUIWindow<GoodsAlterWindow>();
-        window.SetContent(0, callback, strs, strs2);
+        window.SetContent(0, callback, ids, nums);
     }
     /// <summary>
     /// 购买不足提示框

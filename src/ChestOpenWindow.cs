@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 public class ChestOpenWindow : UIWindowBase
 {
-    List<UIBase> hls = new List<UIBase>();
+    List<UIBase> rows = new List<UIBase>();
     public override void OnOpen()
     {
         AddOnClickListener("chest_open", Return);
@@ -12,13 +12,13 @@ public class ChestOpenWindow : UIWindowBase
     {
         // Rows from an earlier opening are destroyed first, so reopening the window does not stack
         // duplicate rows.
-        if (hls.Count > 0)
+        if (rows.Count > 0)
         {
-            for (int i = 0; i < hls.Count; i++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                DestroyItem(hls[i]);
+                DestroyItem(rows[i]);
             }
-            hls = new List<UIBase>();
+            rows = new List<UIBase>();
         }
 
         // Builds one row per entry in BoxOpen_res. An empty list leaves the panel with no rows.
@@ -27,10 +27,10 @@ public class ChestOpenWindow : UIWindowBase
             Debug.Log("获得物品A  " + Game.GetInstence().BoxOpen_res[i].cfgid + " " + Game.GetInstence().BoxOpen_res[i].num);
 
             SingleData _item = PlayerModel.GetInstence().ItemData().GetLineFromKey(Game.GetInstence().BoxOpen_res[i].cfgid.ToString());
-            UIBase _io = CreateItem("OneChestItem", "chest_open_list");
-            _io.GetImage("OneChesticon").sprite = ResourceManager.Load<Sprite>(_item.GetString("icon"));
-            _io.GetText("OneChestnum").text = Game.GetInstence().BoxOpen_res[i].num.ToString();
-            hls.Add(_io);
+            UIBase _row = CreateItem("OneChestItem", "chest_open_list");
+            _row.GetImage("OneChesticon").sprite = ResourceManager.Load<Sprite>(_item.GetString("icon"));
+            _row.GetText("OneChestnum").text = Game.GetInstence().BoxOpen_res[i].num.ToString();
+            rows.Add(_row);
         }
     }
     public override void OnRefresh()

@@ -29,10 +29,10 @@ public class DailyRewardWindow : UIWindowBase
     /// <summary>
     /// Accepts every id, so no sign row is filtered out of daylist.
     /// </summary>
-    private static PlayerModel.MFilterFun wu = delegate (int id) { return true; };
+    private static PlayerModel.MFilterFun acceptall = delegate (int id) { return true; };
     void SetContent()
     {
-        daylist = PlayerModel.GetInstence().GetSingleFilter(wu, "id");
+        daylist = PlayerModel.GetInstence().GetSingleFilter(acceptall, "id");
         UpdateItems(true);
     }
     void UpdateItems(bool isinit = false)

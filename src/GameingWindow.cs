@@ -26,42 +26,42 @@ public class GameingWindow : UIWindowBase
     private void NowLiveMonster(object[] args = null)
     {
         SingleData sd=null;
-        string keykey = string.Empty;
+        string key = string.Empty;
         int _num = 0;
         string _icon = string.Empty;
-        string _key = string.Empty;
+        string _numtext = string.Empty;
         // Condition and Boxdienum read only p_key[0], so p_key must not be empty in those modes.
         List<string> p_key= Game.GetInstence().p_key;
         switch (Game.GetInstence().StageWintype)
         {
             case Game.WinType.Monster:
                 _icon = "UI_zhandou_guaiwu";
-                _key = "X" + Game.GetInstence().NowLiveMonster.ToString();
+                _numtext = "X" + Game.GetInstence().NowLiveMonster.ToString();
                 break;
             case Game.WinType.Condition:
-                keykey = p_key[0];
+                key = p_key[0];
                 if (Game.GetInstence().victorycondition != null)
                 {
                     // TryGetValue leaves _num at 0 for a missing key, which shows "X0".
-                    Game.GetInstence().victorycondition.TryGetValue(keykey, out _num);
-                    sd = PlayerModel.GetInstence().ItemData().GetLineFromKey(keykey);
+                    Game.GetInstence().victorycondition.TryGetValue(key, out _num);
+                    sd = PlayerModel.GetInstence().ItemData().GetLineFromKey(key);
                     _icon = sd.GetString("icon");
-                    _key = "X" + _num.ToString();
+                    _numtext = "X" + _num.ToString();
                 }
                 break;
             case Game.WinType.Boxdienum:
-                keykey = p_key[0];
+                key = p_key[0];
                 if (Game.GetInstence().boxdienumwin != null)
                 {
-                    Game.GetInstence().boxdienumwin.TryGetValue(keykey, out _num);
-                    sd = PlayerModel.GetInstence().SceneObjectData().GetLineFromKey(keykey);
+                    Game.GetInstence().boxdienumwin.TryGetValue(key, out _num);
+                    sd = PlayerModel.GetInstence().SceneObjectData().GetLineFromKey(key);
                     _icon = sd.GetString("pic");
-                    _key = "X" + _num.ToString();
+                    _numtext = "X" + _num.ToString();
                 }
                 break;
         }
         UGUITool.set_icon(GetImage("img_icon"), _icon);
-        SetText("txt_num", _key);
+        SetText("txt_num", _numtext);
     }
 
 

@@ -60,8 +60,8 @@ public class MainMenuStatus : IApplicationStatus
         CameraMove cam = BuildWorld.GetInstence().GetCameras();
         if (cam == null)
         {
-            GameObject CameraMove = GameObject.Find("Cameras");
-            global::CameraMove rig = CameraMove.GetComponent<global::CameraMove>();
+            GameObject cameras = GameObject.Find("Cameras");
+            CameraMove rig = cameras.GetComponent<CameraMove>();
             BuildWorld.GetInstence().GetCameras(rig);
         }
 

@@ -18,7 +18,7 @@ public class ShopWindow : UIWindowBase
     /// Cards of the current tab keyed by shop row id; UpdateItem and CheckTime iterate it, so it
     /// must hold only live cards.
     /// </summary>
-    Dictionary<string, UIBase> ouils = new Dictionary<string, UIBase>();
+    Dictionary<string, UIBase> cards = new Dictionary<string, UIBase>();
 
     string _timestr = "ShopWindow";
     TimerEvent clocktime;
@@ -45,7 +45,7 @@ public class ShopWindow : UIWindowBase
         curridx = -1;
         RemoveAllListener();
         CleanItem();
-        lsidex = null;
+        tabs = null;
         // The shared top bar's add button is hidden while the shop is open and restored before the
         // bar closes.
         shopbar.showshopaddbtn = true;
@@ -56,7 +56,7 @@ public class ShopWindow : UIWindowBase
     string itemtxt2 = string.Empty;
     string itemtxt3 = string.Empty;
 
-    List<UIBase> lsidex;
+    List<UIBase> tabs;
     UnityEngine.UI.GridLayoutGroup gl;
     UnityEngine.UI.ScrollRect sr;
     /// <summary>
@@ -87,7 +87,7 @@ public class ShopWindow : UIWindowBase
         string[] spage = strpage.Split(',');
         int l = spage.Length;
 
-        lsidex = new List<UIBase>();
+        tabs = new List<UIBase>();
         for (int i = 0; i < l; i++)
         {
             UIBase item = CreateItem("btn_shop_idx", "lay_ani_btns");//创建的指定UI
@@ -104,9 +104,9 @@ public class ShopWindow : UIWindowBase
             AnimSystem.UguiAlpha(item.GetGameObject("lay_ani"), 0, 1, 0.1f * ij);
             AnimSystem.UguiMove(item.GetGameObject("lay_ani"), Vector3.up * 60 * ij, Vector3.zero, 0.1f * ij);
      
-            lsidex.Add(item);
+            tabs.Add(item);
         }
-        // ShowIndex must run after lsidex is filled, because it toggles the tab highlights.
+        // ShowIndex must run after tabs is filled, because it toggles the tab highlights.
         if (defindx != -1)
         {
             ShowIndex(defindx);
@@ -127,17 +127,17 @@ public class ShopWindow : UIWindowBase
     /// </summary>
     void UpdateAD(object[] args = null)
     {
-        int l = lsidex.Count;
+        int l = tabs.Count;
         for (int i = 0; i < l; i++)
         {
-            UIBase lis = lsidex[i];
-            if (lis.name == "4")
+            UIBase tab = tabs[i];
+            if (tab.name == "4")
             {
-                lis.SetActive("img_red_point", AD.GetInstence().ADCanPlay(222));
+                tab.SetActive("img_red_point", AD.GetInstence().ADCanPlay(222));
             }
-            if (lis.name == "2")
+            if (tab.name == "2")
             {
-                lis.SetActive("img_red_point", AD.GetInstence().ADCanPlay(555));
+                tab.SetActive("img_red_point", AD.GetInstence().ADCanPlay(555));
             }
         }
     }
@@ -158,11 +158,11 @@ public class ShopWindow : UIWindowBase
 
     void RemoveItem()
     {
-        foreach (var item in ouils)
+        foreach (var item in cards)
         {
             DestroyItem(item.Value);
         }
-        ouils = new Dictionary<string, UIBase>();
+        cards = new Dictionary<string, UIBase>();
     }
     /// <summary>
     /// Rebuilds the card list for tab idx. Returns early when the tab is already shown unless
@@ -199,12 +199,12 @@ public class ShopWindow : UIWindowBase
             gl.cellSize = new Vector3(511, 370);
             gl.spacing = new Vector2(1, 100);
         }
-        int l = lsidex.Count;
+        int l = tabs.Count;
         int i = 0;
         for (i = 0; i < l; i++)
         {
-            UIBase lis = lsidex[i];
-            lis.SetActive("img_btn_idx_down", idx == i);
+            UIBase tab = tabs[i];
+            tab.SetActive("img_btn_idx_down", idx == i);
 
         }
 
@@ -287,7 +287,7 @@ public class ShopWindow : UIWindowBase
             string paypicname = paysd.GetString("icon");
             UGUITool.set_icon(item.GetImage("img_shop_own_icon"), paypicname, false);
             // Dictionary.Add throws if two rows on a page share an id.
-            ouils.Add(solesd.GetString("id"), item);
+            cards.Add(solesd.GetString("id"), item);
             if(forceupdate)
             {
                 continue;
@@ -312,7 +312,7 @@ public class ShopWindow : UIWindowBase
     void CheckTime()
     {
         bool needshowtimer = false;
-        foreach (var item in ouils)
+        foreach (var item in cards)
         {
             SingleData solesd = PlayerModel.GetInstence().ShopData().GetLineFromKey(item.Key);
             string shoptype = solesd.GetString("pay");
@@ -357,7 +357,7 @@ public class ShopWindow : UIWindowBase
     /// </summary>
     void UpdateItem(object[] args=null)
     {
-        foreach (var item in ouils)
+        foreach (var item in cards)
         {
             SingleData solesd = PlayerModel.GetInstence().ShopData().GetLineFromKey(item.Key);
             SingleData itemsd = PlayerModel.GetInstence().ItemData().GetLineFromKey(solesd.GetString("item_id"));

@@ -24,14 +24,14 @@ public class TestWindow : UIWindowBase
     /// </summary>
     void Btn_test(InputUIOnClickEvent e)
     {
-        string potstr = GetText("txt_test_level").text;
-        if (string.IsNullOrEmpty(potstr))
+        string levelstr = GetText("txt_test_level").text;
+        if (string.IsNullOrEmpty(levelstr))
         {
             return;
         }
-        int p = int.Parse(potstr);
+        int level = int.Parse(levelstr);
 
-        Debug.Log(string.Format("==>{0}", p));
-        ApplicationStatusManager.GetStatus<MainMenuStatus>().StartGame(p);
+        Debug.Log(string.Format("==>{0}", level));
+        ApplicationStatusManager.GetStatus<MainMenuStatus>().StartGame(level);
     }
 }

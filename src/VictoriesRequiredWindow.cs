@@ -25,9 +25,9 @@ public class VictoriesRequiredWindow : UIWindowBase
         SingleData sd=null;
         string key = string.Empty;
 
-        int c = 0;
+        int num = 0;
         string icon = string.Empty;
-        string s = string.Empty;
+        string numtext = string.Empty;
         List<string> keys = Game.GetInstence().p_key;
         // Monster goals show the live monster count; Condition and Boxdienum use the first key in
         // p_key and its required count, defaulting to 0 when the key is absent.
@@ -35,26 +35,26 @@ public class VictoriesRequiredWindow : UIWindowBase
         {
             case Game.WinType.Monster:
                 icon = "UI_zhandou_guaiwu";
-                s = "X" + Game.GetInstence().NowLiveMonster.ToString();
+                numtext = "X" + Game.GetInstence().NowLiveMonster.ToString();
                 break;
             case Game.WinType.Condition:
                 key = keys[0];
                 if (Game.GetInstence().victorycondition != null)
                 {
-                    Game.GetInstence().victorycondition.TryGetValue(key, out c);
+                    Game.GetInstence().victorycondition.TryGetValue(key, out num);
                     sd = PlayerModel.GetInstence().ItemData().GetLineFromKey(key);
                     icon = sd.GetString("icon");
-                    s = "X" + c.ToString();
+                    numtext = "X" + num.ToString();
                 }
                 break;
             case Game.WinType.Boxdienum:
                 key = keys[0];
                 if (Game.GetInstence().boxdienumwin != null)
                 {
-                    Game.GetInstence().boxdienumwin.TryGetValue(key, out c);
+                    Game.GetInstence().boxdienumwin.TryGetValue(key, out num);
                     sd = PlayerModel.GetInstence().SceneObjectData().GetLineFromKey(key);
                     icon = sd.GetString("pic");
-                    s = "X" + c.ToString();
+                    numtext = "X" + num.ToString();
                 }
                 break;
             default:
@@ -62,7 +62,7 @@ public class VictoriesRequiredWindow : UIWindowBase
         }
         UGUITool.set_icon(GetImage("img_icon"), icon);
         SetText("txt_dec", CfgData.GetLanString("Fight_1"));
-        SetText("txt_num", s);
+        SetText("txt_num", numtext);
         GameObject lyani = GetGameObject("lay_ani");
         // Any running animation is stopped first so reopening restarts the fade and drop cleanly.
         AnimSystem.StopAnim(lyani);
