@@ -263,8 +263,7 @@ public class AD {
     ad_count = new Dictionary<string, int> ();
     ad_cd = new Dictionary<string, int> ();
 
-    List<string> all_id = new List<string> ();
-    all_id = new List<string>(  PlayerModel.GetInstence().SignData().Keys);
+    List<string> all_id = new List<string>(PlayerModel.GetInstence().SignData().Keys);
 
     for(int i = 0 ; i < all_id.Count ; i++)
     {
@@ -273,17 +272,17 @@ public class AD {
       {
         PlayerModel.GetInstence().SaveInfoString("AD_DAY_" + all_id[i], DateTime.Now.ToString("d"));
 
-        ad_count.Add(all_id[i].ToString() ,PlayerModel.GetInstence().SignData().GetLineFromKey(all_id[i]).GetInt("times"));
-        PlayerModel.GetInstence().SaveInfo("AD_COUNT_"+all_id[i], ad_count[all_id[i].ToString()]);
+        ad_count.Add(all_id[i] ,PlayerModel.GetInstence().SignData().GetLineFromKey(all_id[i]).GetInt("times"));
+        PlayerModel.GetInstence().SaveInfo("AD_COUNT_"+all_id[i], ad_count[all_id[i]]);
 
-        ad_cd.Add(all_id[i].ToString() , 0);
-        PlayerModel.GetInstence().SaveInfo("AD_CD_"+all_id[i], ad_cd[all_id[i].ToString()]);
+        ad_cd.Add(all_id[i] , 0);
+        PlayerModel.GetInstence().SaveInfo("AD_CD_"+all_id[i], ad_cd[all_id[i]]);
       }
       else
       {
-        ad_count.Add(all_id[i].ToString() ,PlayerModel.GetInstence().LoadInfo("AD_COUNT_"+all_id[i]));
+        ad_count.Add(all_id[i] ,PlayerModel.GetInstence().LoadInfo("AD_COUNT_"+all_id[i]));
 
-        ad_cd.Add(all_id[i].ToString() ,PlayerModel.GetInstence().LoadInfo("AD_CD_"+all_id[i]));
+        ad_cd.Add(all_id[i] ,PlayerModel.GetInstence().LoadInfo("AD_CD_"+all_id[i]));
       }
     }
 

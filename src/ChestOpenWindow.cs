@@ -26,7 +26,7 @@ public class ChestOpenWindow : UIWindowBase
         {
             Debug.Log("获得物品A  " + Game.GetInstence().BoxOpen_res[i].cfgid + " " + Game.GetInstence().BoxOpen_res[i].num);
 
-            SingleData _item = PlayerModel.GetInstence().ItemData().GetLineFromKey(Game.GetInstence().BoxOpen_res[i].cfgid.ToString());
+            SingleData _item = PlayerModel.GetInstence().ItemData().GetLineFromKey(Game.GetInstence().BoxOpen_res[i].cfgid);
             UIBase _row = CreateItem("OneChestItem", "chest_open_list");
             _row.GetImage("OneChesticon").sprite = ResourceManager.Load<Sprite>(_item.GetString("icon"));
             _row.GetText("OneChestnum").text = Game.GetInstence().BoxOpen_res[i].num.ToString();

@@ -42,11 +42,9 @@ public class ConfirmAlterWindow : UIWindowBase
 
         SingleData _paysd = PlayerModel.GetInstence().ItemData().GetLineFromKey(_sd.GetString("pay"));
 
-        string _paysdID = _paysd.GetString("icon");
-        UGUITool.set_icon(GetImage("img_ok_icon"), _paysdID);
+        UGUITool.set_icon(GetImage("img_ok_icon"), _paysd.GetString("icon"));
 
-        string iconid = _item.GetString("icon");
-        UGUITool.set_icon(GetImage("img_icon"), iconid);
+        UGUITool.set_icon(GetImage("img_icon"), _item.GetString("icon"));
 
         float _need = _sd.GetFloat("cost");
         SetText("txt_num", _need.ToString());

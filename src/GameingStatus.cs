@@ -61,9 +61,7 @@ public class GameingStatus : IApplicationStatus
         {
             for (int j = 0; j < y; j++)
             {
-                string id = string.Empty;
-                
-                id = lvInfo.all_monster_data[0][i,j];
+                string id = lvInfo.all_monster_data[0][i,j];
                 if (id != "2000" && id != "3000") {
                     sd = PlayerModel.GetInstence().MonsterData().GetLineFromKey(id);
                     prefab = sd.GetString("prefab");

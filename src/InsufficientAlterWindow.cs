@@ -113,11 +113,10 @@ public class InsufficientAlterWindow : UIWindowBase
             case "gameing":
                 int needtime = PlayerModel.GetInstence().GetFreeLvRevive(GameingStatus.curr_lv);
 
-                string needtimetxt = string.Empty;
                 content = CfgData.GetLanString("Fight_7") + "\n" + "<size='56'>"+ CfgData.GetLanString("Fight_9") + "</size>";
                 _buyshopcontent = CfgData.GetLanString("Fight_5");
                 timechangetxt = CfgData.GetLanString("Fight_11");
-                needtimetxt = needtime.ToString();
+                string needtimetxt = needtime.ToString();
                 // A revive count below 1 shows "AD" instead of a number.
                 if (needtime<1)
                 {
@@ -134,16 +133,15 @@ public class InsufficientAlterWindow : UIWindowBase
         adid = _adid;
 
         content = content.Replace("\\n", "\n");
-        int _time = adid == 0 ? adid : AD.GetInstence().GetAdPlayRem(adid);
+        int _times = adid == 0 ? 0 : AD.GetInstence().GetAdPlayRem(adid);
  
-        backtime = adid == 0 ? adid : AD.GetInstence().GetAdCd(adid);
+        backtime = adid == 0 ? 0 : AD.GetInstence().GetAdCd(adid);
 
-        bool _adok = false;
-        _adok = adid == 0 ? _adok : AD.GetInstence().ADCanPlay(adid);
+        bool _adok = adid == 0 ? false : AD.GetInstence().ADCanPlay(adid);
         bool timeing = backtime > 0;
         // The ad button shows only with an ad id and remaining plays above zero, and when the ad
         // can play or a cooldown is running. During a cooldown it is visible but disabled.
-        SetActive("btn_time", adid == 0 ? false : _time <= 0 ? false : _adok || timeing);
+        SetActive("btn_time", adid == 0 ? false : _times <= 0 ? false : _adok || timeing);
         SetEnabeled("btn_time", !timeing);
         SetActive("img_icon", sd != null);
         if (sd != null)

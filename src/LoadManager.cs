@@ -28,7 +28,7 @@ public class LoadManager
         {
             UIManager.ShowUI(window);
         }
-        else if (window == null)
+        else
         {
             window = UIManager.OpenUIWindow< LoadingWindow>();
             

@@ -13,8 +13,7 @@ public class TestWindow : UIWindowBase
 
     public override void OnOpen()
     {
-        int c3 = 100000;
-        SetInputText("inp_test", c3.ToString());
+        SetInputText("inp_test", "100000");
         AddOnClickListener("btn_test", Btn_test);
     }
 
