@@ -355,13 +355,13 @@ public class AD {
   //判断是否可以继续游戏广告
   public bool ADCanRevive()
   {
-    return ADCanPlay(333);
+    return ADCanPlay((int)ADType.continuegame);
   }
 
   //继续游戏广告
   public void ADRevive(ADFun playok)
   {
-    TryAdPlay(333 , playok);
+    TryAdPlay((int)ADType.continuegame , playok);
   }
 
   //七天签到广告

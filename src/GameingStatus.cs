@@ -203,13 +203,13 @@ public class GameingStatus : IApplicationStatus
 
         // The confirm path tries a revive: through an ad when one can play and this level's free
         // revive count is below 1, otherwise straight through ContinueGame; if that is refused,
-        // the shop opens on tab 4. Cancelling shows the failure window once.
+        // the shop opens on the heart tab. Cancelling shows the failure window once.
         AlterManager.GetInstence().InsufficientAlter("gameing", delegate () {
             int playcount = PlayerModel.GetInstence().GetFreeLvRevive(curr_lv);
-            bool canAd = AD.GetInstence().ADCanPlay(333);
+            bool canAd = AD.GetInstence().ADCanPlay((int)AD.ADType.continuegame);
             if (canAd && playcount < 1)
             {
-                AD.GetInstence().TryAdPlay(333, delegate () {
+                AD.GetInstence().TryAdPlay((int)AD.ADType.continuegame, delegate () {
                     ApplicationStatusManager.GetStatus<GameingStatus>().ContinueGame(delegate () {
 
                     },
@@ -224,7 +224,7 @@ public class GameingStatus : IApplicationStatus
 
         },
             delegate () {
-                ShopWindow.defindx = 4;
+                ShopWindow.defindx = (int)PlayerModel.MoneyTips.Heart;
                 ApplicationStatusManager.GetStatus<MainMenuStatus>().OpenShopWindow();
             });
             }

@@ -98,7 +98,7 @@ public class InsufficientAlterWindow : UIWindowBase
                 break;
             case "3597":
                 content = CfgData.GetLanString("2");
-                _adid = 222;
+                _adid = (int)AD.ADType.Shop;
                 break;
             case "3598":
                 content = CfgData.GetLanString("3");

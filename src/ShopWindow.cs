@@ -122,7 +122,7 @@ public class ShopWindow : UIWindowBase
         CheckTime();
     }
     /// <summary>
-    /// Red dots on tabs named "4" and "2" follow whether ad ids 222 and 555 can play now; other
+    /// Red dots on tabs named "4" and "2" follow whether the shop ad and ad 555 can play now; other
     /// tabs are left unchanged.
     /// </summary>
     void UpdateAD(object[] args = null)
@@ -133,7 +133,7 @@ public class ShopWindow : UIWindowBase
             UIBase tab = tabs[i];
             if (tab.name == "4")
             {
-                tab.SetActive("img_red_point", AD.GetInstence().ADCanPlay(222));
+                tab.SetActive("img_red_point", AD.GetInstence().ADCanPlay((int)AD.ADType.Shop));
             }
             if (tab.name == "2")
             {
