@@ -148,14 +148,14 @@ public class LevelTests
             Engine.Wait(60);
             Assert.Equal("AD", Play.Text(Play.Window<InsufficientAlterWindow>(), "txt_diamo"));
             Play.Click("btn_buy");
-            Assert.Equal(2 - i, AD.GetInstence().GetAdPlayRem(333));
+            Assert.Equal(2 - i, AD.GetInstence().GetAdPlayRem((int)AD.ADType.continuegame));
             Assert.Equal(0, Play.Item("3597"));
             Engine.Wait(1);
             Assert.Equal("00:59", Clock());
         }
         Engine.Wait(59);
         Play.Click("btn_buy");
-        Assert.Equal(4, Play.Window<ShopWindow>().curridx);
+        Assert.Equal((int)PlayerModel.MoneyTips.Heart, Play.Window<ShopWindow>().curridx);
         Assert.Null(Play.Window<InsufficientAlterWindow>());
         Play.Click("btn_return");
         Assert.Null(Play.Window<ShopWindow>());

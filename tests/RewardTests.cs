@@ -66,7 +66,7 @@ public class RewardTests
         Assert.Equal(3, played);
         Assert.Equal(3, Play.Item("3597"));
         Assert.False(AD.GetInstence().ADCanRevive());
-        AD.CanPlayInfo info = AD.GetInstence().ADCanPlayInfo(333);
+        AD.CanPlayInfo info = AD.GetInstence().ADCanPlayInfo((int)AD.ADType.continuegame);
         Assert.False(info.CanPlay);
         Assert.Equal(AD.ADCanNotPlayType.Count, info.ADCanNotPlayType);
     }
