@@ -206,10 +206,10 @@ public class GameingStatus : IApplicationStatus
         // the shop opens on the heart tab. Cancelling shows the failure window once.
         AlterManager.GetInstence().InsufficientAlter("gameing", delegate () {
             int playcount = PlayerModel.GetInstence().GetFreeLvRevive(curr_lv);
-            bool canAd = AD.GetInstence().ADCanPlay((int)AD.ADType.continuegame);
+            bool canAd = AD.GetInstence().ADCanRevive();
             if (canAd && playcount < 1)
             {
-                AD.GetInstence().TryAdPlay((int)AD.ADType.continuegame, delegate () {
+                AD.GetInstence().ADRevive(delegate () {
                     ApplicationStatusManager.GetStatus<GameingStatus>().ContinueGame(delegate () {
 
                     },
